@@ -54,19 +54,20 @@ public static class Program {
 		string line;
 		while (!Application.isQuitting && (line = Console.ReadLine ()) != null) {
 			string[] w = line.Trim ().Split (new[] { ' ' }, 2);
+			string arg = w.Length > 1 ? w [1] : "";
 			float time = 0.1f;
 
 			if (w [0] == "left" || w [0] == "right") {
 				Input.Touch (new Vector3 (w [0] == "left" ? 180 : 540, 320));
 			} else if (w [0] == "back") {
 				Input.Press (KeyCode.Escape);
-			} else if (w [0] == "chara" && w.Length > 1) {
-				obj ["Select/ScrollView/Content"].FindChild (w [1]).GetComponent<Cont> ().selectChara ();
+			} else if (w [0] == "chara" && arg != "") {
+				obj ["Select/ScrollView/Content"].FindChild (arg).GetComponent<Cont> ().selectChara ();
 			} else if (w [0] == "name") {
-				obj ["rankIn/InputField"].GetComponent<InputField> ().text = w.Length > 1 ? w [1] : "";
-				obj ["rankIn/InputField/Text"].GetComponent<Text> ().text = w.Length > 1 ? w [1] : "";
-			} else if (w [0] == "wait" && w.Length > 1) {
-				time = float.Parse (w [1]);
+				obj ["rankIn/InputField"].GetComponent<InputField> ().text = arg;
+				obj ["rankIn/InputField/Text"].GetComponent<Text> ().text = arg;
+			} else if (w [0] == "wait" && arg != "") {
+				time = float.Parse (arg);
 			} else if (w [0] == "show") {
 				show (root.transform, "");
 				Console.WriteLine ();
