@@ -156,6 +156,9 @@ public class GameTests {
 			Assert.Contains ("HowTo/right_info: \"1 Jump\"", s);
 			Assert.Equal (-80, Player.stairsX (p.play ("left")) [6]);
 			Assert.Equal (-80, Player.stairsX (p.play ("right")) [7]);
+
+			p.relaunch ();
+			Assert.Contains ("TypeB", p.play ());
 		}
 	}
 
@@ -182,6 +185,12 @@ public class GameTests {
 			string s = p.play ("name Bob", "addName", "wait 1", "showRanking");
 			Assert.Matches ("(?s)name: \"Ann\".*cnt: \"9\".*name: \"Bob\".*cnt: \"2\".*name: \"Bea\".*cnt: \"1\"", s);
 			Assert.Contains ("\"name\":\"Bob\",\"score\":2,", File.ReadAllText (Path.Combine (p.data, "ncmb.txt")));
+		}
+
+		// A ranking that can't be read asks for no name: the score goes in as a user's.
+		using (Player p = new Player ("{")) {
+			Assert.DoesNotContain ("rankIn", p.sink (1));
+			Assert.Matches ("\"name\":\"User\\d{5}\",\"score\":1,", File.ReadAllText (Path.Combine (p.data, "ncmb.txt")));
 		}
 	}
 

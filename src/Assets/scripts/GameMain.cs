@@ -995,7 +995,7 @@ public class GameMain : MonoBehaviour {
 	}
 
 	public void getRanking(){
-		if (!rank_syutoku) {
+		if (rank_obj [0] == null) {
 			for (int c = 0; c < rank_cnt.Length; c++) {
 				rank_cnt [c] = 0;
 				rank_name [c] = "";
@@ -1032,9 +1032,9 @@ public class GameMain : MonoBehaviour {
 
 					cnter++;
 				}
-			}
 
-			rank_syutoku = true;
+				rank_syutoku = true;
+			}
 		});
 	}
 
@@ -1135,6 +1135,8 @@ public class GameMain : MonoBehaviour {
 		}
 
 		setKeyType ();
+
+		save ();
 	}
 
 	public void setKeyType(){
