@@ -85,7 +85,7 @@ public class GameMain : MonoBehaviour {
 
 	private int rank_total = 0;
 
-	private int rank_total2 = 0;
+	private int rank_total_prev = 0;
 
 	private int[] rank_cnt = new int[200];
 
@@ -165,7 +165,7 @@ public class GameMain : MonoBehaviour {
 		rank_syutoku = false;
 
 		rank_total = 0;
-		rank_total2 = 0;
+		rank_total_prev = 0;
 
 		StartCoroutine (startAdmob());
 	}
@@ -277,17 +277,17 @@ public class GameMain : MonoBehaviour {
 		}
 
 		if (Input.GetMouseButtonDown (0)) {
-			Vector3 mousePose = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+			Vector3 mousePos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 
 			if (game_mode == 0 || game_mode == 1) {
-				if(jump_flg == false && mousePose.y <= 420){
+				if(jump_flg == false && mousePos.y <= 420){
 					if (game_mode == 0) {
 						game_mode = 1;
 
 						startGame ();
 					}
 
-					if (mousePose.x < 0) {
+					if (mousePos.x < 0) {
 						if (key_type == 0) {
 							move (1);
 						} else {
@@ -377,13 +377,13 @@ public class GameMain : MonoBehaviour {
 						stairs [x].transform.FindChild ("stair2").GetComponent<SpriteRenderer> ().enabled = true;
 
 						if (UnityEngine.Random.Range (0, 1000) <= 300) {
-							int is_prev = x - 1;
+							int prev = x - 1;
 
-							if (is_prev < 0) {
-								is_prev = stair_cnt - 1;
+							if (prev < 0) {
+								prev = stair_cnt - 1;
 							}
 
-							if (stairs_kbn [is_prev] == 1) {
+							if (stairs_kbn [prev] == 1) {
 								stairs_kbn [x] = 0;
 								stairs [x].GetComponent<SpriteRenderer> ().enabled = false;
 								stairs [x].transform.FindChild ("stair2").GetComponent<SpriteRenderer> ().enabled = false;
@@ -474,10 +474,10 @@ public class GameMain : MonoBehaviour {
 		});
 
 		for(int c = 0;c < stairs.Length;c++){
-			int load = c;
+			int no = c;
 
 			stairs [c].transform.DOLocalMoveX (-offset_x * _kbn, jump_time).SetRelative ().SetEase (Ease.Linear).OnComplete (()=>{
-				stairs_move_end[load] = true;
+				stairs_move_end[no] = true;
 			});
 		}
 	}
@@ -1063,7 +1063,7 @@ public class GameMain : MonoBehaviour {
 		NCMBQuery<NCMBObject> query = new NCMBQuery<NCMBObject>("ranking");
 		query.WhereNotEqualTo ("del", 1);
 
-		rank_total2 = rank_total;
+		rank_total_prev = rank_total;
 
 		query.CountAsync((int count,NCMBException e) =>{
 			if (e != null) {
@@ -1076,7 +1076,7 @@ public class GameMain : MonoBehaviour {
 	}
 
 	public void showRanking(){
-		if (rank_total == rank_total2) {
+		if (rank_total == rank_total_prev) {
 			transform.FindChild ("Ranking").FindChild ("cnt").GetComponent<Text> ().text = (rank_total+1) + " playing";
 		} else {
 			transform.FindChild ("Ranking").FindChild ("cnt").GetComponent<Text> ().text = rank_total + " playing";
