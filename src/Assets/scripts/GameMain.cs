@@ -578,7 +578,7 @@ public class GameMain : MonoBehaviour {
 	public void startGame(){
 		try {
 			banner.Hide();
-		} catch (Exception e) {
+		} catch (Exception) {
 		}
 
 		transform.FindChild ("Score").FindChild ("cnt").gameObject.SetActive (true);
@@ -622,7 +622,7 @@ public class GameMain : MonoBehaviour {
 
 		try {
 			banner.Show();
-		} catch (Exception e) {
+		} catch (Exception) {
 		}
 
 		se.PlayOneShot (se_clip [3]);
