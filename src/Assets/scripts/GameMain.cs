@@ -648,9 +648,9 @@ public class GameMain : MonoBehaviour {
 		}
 
 		if (add_flg) {
-			transform.FindChild ("Retry").FindChild ("rank").transform.localPosition = new Vector2 (-180, -110);
+			transform.FindChild ("Retry").FindChild ("rank").localPosition = new Vector2 (-180, -110);
 		} else {
-			transform.FindChild ("Retry").FindChild ("rank").transform.localPosition = new Vector2 (0, -110);
+			transform.FindChild ("Retry").FindChild ("rank").localPosition = new Vector2 (0, -110);
 		}
 
 		if (rank_syutoku) {
@@ -686,8 +686,8 @@ public class GameMain : MonoBehaviour {
 					transform.FindChild ("rankIn").FindChild ("Text").GetComponent<Text> ().text = (rank_in + 1) + "th Rank in";
 				}
 
-				transform.FindChild ("rankIn").transform.FindChild ("InputField").GetComponent<InputField> ().text = string.Empty;
-				transform.FindChild ("rankIn").transform.FindChild ("InputField").FindChild ("Text").GetComponent<Text> ().text = string.Empty;
+				transform.FindChild ("rankIn").FindChild ("InputField").GetComponent<InputField> ().text = string.Empty;
+				transform.FindChild ("rankIn").FindChild ("InputField").FindChild ("Text").GetComponent<Text> ().text = string.Empty;
 
 				is_new_flg = true;
 			} else {
