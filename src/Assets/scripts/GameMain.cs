@@ -730,14 +730,11 @@ public class GameMain : MonoBehaviour {
 			inter.Destroy ();
 		}
 
-		string banner_id = string.Empty;
 		string int_id = string.Empty;
 
 		if (Application.platform == RuntimePlatform.Android) {
-			banner_id = "YOUR_ANDROID_BANNER_AD_UNIT_ID";
 			int_id = "YOUR_ANDROID_INTERSTITIAL_AD_UNIT_ID";
 		} else {
-			banner_id = "YOUR_IOS_BANNER_AD_UNIT_ID";
 			int_id = "YOUR_IOS_INTERSTITIAL_AD_UNIT_ID";
 		}
 
