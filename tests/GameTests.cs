@@ -3,7 +3,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
-// One test a job of shared/JOBS.md, then the rules and branches they rest on; each plays the built game.
+// One test for each thing the game does, then the rules and branches it rests on; each plays the built game.
 public class GameTests {
 	// 200 ranking rows that no round here beats: game over goes to the end menu, not to the rank-in.
 	static string[] full = Enumerable.Repeat ("{\"name\":\"Top\",\"score\":1000,\"del\":0}", 200).ToArray ();
