@@ -634,11 +634,11 @@ public class GameMain : MonoBehaviour {
 		transform.FindChild ("Retry").FindChild ("heart").gameObject.SetActive (false);
 		transform.FindChild ("Retry").FindChild ("ad").gameObject.SetActive (false);
 
-		bool add_flg = false;
+		bool ad_flg = false;
 		if (game_cnt % 3 == 0 && Advertisement.IsReady ()) {
 			transform.FindChild ("Retry").FindChild ("ad").gameObject.SetActive (true);
 
-			add_flg = true;
+			ad_flg = true;
 		}
 
 		game_cnt++;
@@ -647,7 +647,7 @@ public class GameMain : MonoBehaviour {
 			showInter ();
 		}
 
-		if (add_flg) {
+		if (ad_flg) {
 			transform.FindChild ("Retry").FindChild ("rank").localPosition = new Vector2 (-180, -110);
 		} else {
 			transform.FindChild ("Retry").FindChild ("rank").localPosition = new Vector2 (0, -110);
